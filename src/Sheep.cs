@@ -479,7 +479,7 @@ public class Sheep : Touchable
             agent.destination = target;
             transform.LookAt(target);
         }
-        else if (targetToFollow == null && st != Statut.Pasture)
+        else if (targetToFollow == null && st == Statut.Follow)
         {
             st = Statut.Waiting;
         }
