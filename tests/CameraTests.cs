@@ -9,10 +9,8 @@ public class CameraTests : Scene
     {
         GameObject targetObject = Make("Target", target);
         targetObject.SetActive(true);
-        GameObject go = Make("Main Camera", new Vector3(0, 10, -10));
-        go.tag = "MainCamera";
-        go.transform.rotation = Quaternion.Euler(45, 0, 0);
-        go.AddComponent<Camera>().orthographic = true;
+        GameObject go = Camera.main.gameObject;
+        go.SetActive(false);
         aim = Make("Aim", Vector3.zero, go.transform).transform;
         CameraManager manager = go.AddComponent<CameraManager>();
         manager.target = targetObject.transform;
@@ -54,10 +52,10 @@ public class CameraTests : Scene
     [Fact]
     public void NearbyMagnetPullsTheAimHalfway()
     {
-        Rig(Vector3.zero, 50);
+        CameraManager manager = Rig(Vector3.zero, 50);
+        Set(manager, "_magnetArea", 5f);
         GameObject magnet = Make("Magnet", new Vector3(4, 0, 0));
         magnet.AddComponent<MagnetPoint>().rayon = 1f;
-        Set(Camera.main.GetComponent<CameraManager>(), "_magnetArea", 5f);
         magnet.SetActive(true);
         GameObject far = Make("Far magnet", new Vector3(-40, 0, 0));
         far.AddComponent<MagnetPoint>().rayon = 1f;
@@ -70,7 +68,7 @@ public class CameraTests : Scene
     [Fact]
     public void SnapInScreenCornerSitsAtTheTopRightScaledByAspect()
     {
-        Camera camera = MakeCamera(new Vector3(0, 10, -10));
+        Camera camera = Camera.main;
         GameObject go = Make("Corner", Vector3.zero);
         go.AddComponent<SnapInScreenCorner>();
         go.SetActive(true);
@@ -83,7 +81,7 @@ public class CameraTests : Scene
     [Fact]
     public void SheepSpriteFacesTheCameraMirroredToItsHeadingButNotWhileCarried()
     {
-        Camera camera = MakeCamera(new Vector3(0, 10, -10));
+        Camera camera = Camera.main;
         Sheep sheep = MakeSheep(Vector3.zero);
         Transform visual = sheep.look.transform;
         sheep.transform.rotation = Quaternion.AngleAxis(-90, Vector3.up);

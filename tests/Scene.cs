@@ -17,6 +17,12 @@ public abstract class Scene
         PlayerLoop.Clear();
         UnityEngine.Random.InitState(3);
         LevelFinishGlobal.st = new LevelFinishGlobal();
+        // Every scene of the game has its main camera, which the sheep's sprites face.
+        GameObject go = Make("Main Camera", new Vector3(0, 10, -10));
+        go.tag = "MainCamera";
+        go.transform.rotation = Quaternion.Euler(45, 0, 0);
+        go.AddComponent<Camera>().orthographic = true;
+        go.SetActive(true);
     }
 
     protected static GameObject Make(string name, Vector3 position, Transform parent = null)
@@ -66,17 +72,6 @@ public abstract class Scene
             setup(sheep);
         go.SetActive(true);
         return sheep;
-    }
-
-    protected static Camera MakeCamera(Vector3 position)
-    {
-        GameObject go = Make("Main Camera", position);
-        go.tag = "MainCamera";
-        go.transform.rotation = Quaternion.Euler(45, 0, 0);
-        Camera camera = go.AddComponent<Camera>();
-        camera.orthographic = true;
-        go.SetActive(true);
-        return camera;
     }
 
     protected static void Frames(int count, float deltaTime = 0.05f)

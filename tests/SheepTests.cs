@@ -31,6 +31,8 @@ public class SheepTests : Scene
         WaitWhile(sheep, Sheep.Statut.Waiting);
         Assert.Equal(Sheep.Statut.Pasture, sheep.st);
         Vector3 start = sheep.transform.position;
+        Frames(20);
+        Assert.True(sheep.animator.GetFloat("speed") > 0);
 
         WaitWhile(sheep, Sheep.Statut.Pasture);
         Assert.Equal(Sheep.Statut.Waiting, sheep.st);

@@ -62,6 +62,7 @@ public class WolfTests : Scene
         Assert.Same(hotspot, sheep.transform.parent);
         Assert.Equal(Sheep.Statut.Vehicule, sheep.st);
         Assert.True(sheep.GetComponent<Rigidbody>().isKinematic);
+        Assert.True(sheep.animator.GetBool("Catch"));
 
         Frames(120);
         Assert.True(sheep == null);
@@ -79,6 +80,7 @@ public class WolfTests : Scene
         Assert.Null(sheep.transform.parent);
         Assert.Equal(Sheep.Statut.Waiting, sheep.st);
         Assert.False(sheep.GetComponent<Rigidbody>().isKinematic);
+        Assert.False(sheep.animator.GetBool("Catch"));
         Assert.True(sheep.GetComponent<Rigidbody>().velocity.y > 0);
         Frames(120);
         Assert.Empty(barn.sheeps);
