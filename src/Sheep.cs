@@ -214,8 +214,9 @@ public class Sheep : Touchable
 
         if (st == Statut.GoToEnclos)
         {
-            // Arrival within 0.1 units locks the animal into Enclos for good.
-            if (agent.remainingDistance < .1f)
+            // Arrival within 0.1 units of the agent's stopping distance locks the animal into Enclos
+            // for good.
+            if (agent.remainingDistance < agent.stoppingDistance + .1f)
                 st = Statut.Enclos;
         }
         else if (st == Statut.Waiting)
@@ -630,7 +631,7 @@ public class Sheep : Touchable
 
         // Heading away from the danger point; delta.y of zero gives an infinite Atan, which Unity
         // turns into 90 degrees.
-        transform.rotation = Quaternion.AngleAxis((Mathf.Atan(delta.x / delta.y) * Mathf.Rad2Deg) + ((position.z - transform.position.z) > 0 ? -180 : 1), Vector3.up);
+        transform.rotation = Quaternion.AngleAxis((Mathf.Atan(delta.x / delta.y) * Mathf.Rad2Deg) + ((position.z - transform.position.z) > 0 ? -180 : 0), Vector3.up);
         lastTimeEscape = Time.time;
     }
 

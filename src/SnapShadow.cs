@@ -43,6 +43,7 @@ public class SnapShadow : MonoBehaviour
         Ray r = new Ray(transform.position + Offset, Vector3.down);
         if (Physics.Raycast(r, out hit, 5f, layerFloor))
         {
+            Shadow.SetActive(true);
             Shadow.transform.position = new Vector3(transform.position.x, hit.point.y, transform.position.z);
 
             if (AffectOrientation)

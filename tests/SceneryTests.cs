@@ -88,6 +88,10 @@ public class SceneryTests : Scene
         bird.transform.position = new Vector3(20, 2, 0);
         Frames(1);
         Assert.False(shadow.activeSelf);
+
+        bird.transform.position = new Vector3(1, 2, 3);
+        Frames(1);
+        Assert.True(shadow.activeSelf);
     }
 
     [Fact]
