@@ -177,8 +177,7 @@ public class CameraManager : MonoBehaviour
         }
         else if(Camera.main.orthographicSize != _zoomMinValue)
         {
-            float zoomValue = _zoomMinValue;
-            Camera.main.orthographicSize += (zoomValue - Camera.main.orthographicSize) * 2 * Time.deltaTime;
+            Camera.main.orthographicSize += (_zoomMinValue - Camera.main.orthographicSize) * 2 * Time.deltaTime;
         }
 
         transform.position = new Vector3(posA.x - distWithAim.x, transform.position.y, posA.z - distWithAim.z);

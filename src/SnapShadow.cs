@@ -38,7 +38,6 @@ public class SnapShadow : MonoBehaviour
     void UpdateShadow()
     {
         RaycastHit hit;
-        hit = new RaycastHit();
 
         Ray r = new Ray(transform.position + Offset, Vector3.down);
         if (Physics.Raycast(r, out hit, 5f, layerFloor))

@@ -71,7 +71,7 @@ public class Speedwalk : MonoBehaviour
         for (int i = 0; i < objectsAffected.Count; i++)
         {
             if (objectsAffected[i] != null)
-                (objectsAffected[i].GetComponent<Sheep>() as Sheep).ExitAspiration();
+                objectsAffected[i].GetComponent<Sheep>().ExitAspiration();
 
         }
     }
