@@ -346,7 +346,7 @@ public class Sheep : Touchable
     private void CheckFx()
     {
         NavMeshHit hit;
-        bool onNavmesh = NavMesh.SamplePosition(transform.position, out hit, 3f, ~0);
+        bool onNavmesh = NavMesh.SamplePosition(transform.position, out hit, 3f, NavMesh.AllAreas);
         if (onNavmesh)
         {
             // hit.mask is compared directly with layerID, so layerID must hold that mask value,
