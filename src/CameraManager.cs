@@ -182,12 +182,12 @@ public class CameraManager : MonoBehaviour
 
         transform.position = new Vector3(posA.x - distWithAim.x, transform.position.y, posA.z - distWithAim.z);
 
-        Vector3 camPosBottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, Camera.main.nearClipPlane));
+        Vector3 camPosCorner = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, Camera.main.nearClipPlane));
         // Projects the screen corner down to the ground plane y = 0 along the camera's pitch,
         // giving the world point actually visible at the edge.
-        Vector3 projectionBottomLeft = new Vector3(camPosBottomLeft.x, 0, Mathf.Tan((90 - transform.rotation.eulerAngles.x) * Mathf.Deg2Rad) * camPosBottomLeft.y + camPosBottomLeft.z);
-        camPosBottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, Camera.main.pixelHeight, Camera.main.nearClipPlane));
-        Vector3 projectionTopRight = new Vector3(camPosBottomLeft.x, 0, Mathf.Tan((90 - transform.rotation.eulerAngles.x) * Mathf.Deg2Rad) * camPosBottomLeft.y + camPosBottomLeft.z);
+        Vector3 projectionBottomLeft = new Vector3(camPosCorner.x, 0, Mathf.Tan((90 - transform.rotation.eulerAngles.x) * Mathf.Deg2Rad) * camPosCorner.y + camPosCorner.z);
+        camPosCorner = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, Camera.main.pixelHeight, Camera.main.nearClipPlane));
+        Vector3 projectionTopRight = new Vector3(camPosCorner.x, 0, Mathf.Tan((90 - transform.rotation.eulerAngles.x) * Mathf.Deg2Rad) * camPosCorner.y + camPosCorner.z);
         bool cornerOut = false;
         if (!(projectionBottomLeft.x > _limitCornerBottomLeft.position.x) || !(projectionTopRight.x < _limitCornerTopRight.position.x))
         {

@@ -435,18 +435,18 @@ public class Sheep : Touchable
     /// While a reduction is active the speed is scaled, and the remaining time counts down by frame
     /// time.
     /// </summary>
-    private float SpeedReduce(float orginialSpeed)
+    private float SpeedReduce(float originalSpeed)
     {
         if (isSpeedReduce)
         {
-            orginialSpeed *= speedReduce;
+            originalSpeed *= speedReduce;
             timeEndSpeedReduce -= Time.deltaTime;
             if (timeEndSpeedReduce <= 0f)
             {
                 isSpeedReduce = false;
             }
         }
-        return orginialSpeed;
+        return originalSpeed;
     }
 
     void Move()
